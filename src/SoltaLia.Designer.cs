@@ -78,7 +78,7 @@ namespace ProjectSoltaLia
 
         #endregion
 
-        private System.Windows.Forms.NotifyIcon notifyIconDwd;
+        internal System.Windows.Forms.NotifyIcon notifyIconDwd;
         private System.Windows.Forms.Label labelMessage;
 
 

@@ -4,6 +4,7 @@ using System.IO;
 using System;
 using System.Threading;
 using System.Diagnostics;
+using System.Configuration;
 
 namespace ProjectSoltaLia
 {
@@ -12,9 +13,9 @@ namespace ProjectSoltaLia
         string mFileName;
         string mTempDirPath;
 
-        string mFtpUrl = "ftp://ftp-user@203.0.113.10/NewVersion";//update your web
-        string mUserName = "ftp-user";//update your web
-        string mPassword = "<ftp-password>";//update your web
+        string mFtpUrl = ConfigurationManager.AppSettings["FtpUrl"];//update your web
+        string mUserName = ConfigurationManager.AppSettings["UserName"];//update your web
+        string mPassword = ConfigurationManager.AppSettings["Password"];//update your web
 
 
         public SoltaLia()
@@ -28,7 +29,7 @@ namespace ProjectSoltaLia
             try
             {
                 using (var client = new WebClient())
-                using (var stream = client.OpenRead("http://www.google.com"))
+                using (var stream = client.OpenRead(ConfigurationManager.AppSettings["InternetCheckUrl"]))
                 {
                     return true;
                 }
@@ -192,7 +193,7 @@ namespace ProjectSoltaLia
                         if (strArry.Length > 2)
                         {
                             string date = strArry[2].ToString();
-                           if (strArry[0] + ".exe" == destinationFilePath && Convert.ToDateTime(date) < Convert.ToDateTime(System.DateTime.Now.ToString("dd-MMM-yyyy")))
+                           if ((strArry[0] + ".exe").Replace('/', '\\') == destinationFilePath.Replace('/', '\\') && Convert.ToDateTime(date) < Convert.ToDateTime(System.DateTime.Now.ToString("dd-MMM-yyyy")))
                                 File.Delete(value);
                         }
                     }
