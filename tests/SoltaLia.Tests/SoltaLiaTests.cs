@@ -58,19 +58,35 @@ namespace ProjectSoltaLia.Tests
         public UpdateRun() : base("DorreTra.zip", OldBackup, TodaysBackup) { }
     }
 
-    public class SoltaLiaTests : IClassFixture<UpdateRun>
+    public class SoltaLiaTests
     {
-        readonly UpdateRun update;
-
-        public SoltaLiaTests(UpdateRun update)
-        {
-            this.update = update;
-        }
-
         [Fact]
         public void StartWithNoFileExitsCleanly()
         {
             Assert.Equal(0, new StartedProgram("").ExitCode);
+        }
+
+        [Fact]
+        public void ExtractRefusesMissingFilesAndOtherFormats()
+        {
+            MethodInfo checkForExtractFile = typeof(SoltaLia).GetMethod("CheckForExtractFile", BindingFlags.NonPublic | BindingFlags.Instance);
+            string notes = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllText(notes, "not an archive");
+            using (SoltaLia form = new SoltaLia())
+            {
+                Assert.Equal("File format not supported.", checkForExtractFile.Invoke(form, new object[] { notes }));
+                Assert.Equal("File not Found.", checkForExtractFile.Invoke(form, new object[] { notes + ".zip" }));
+            }
+        }
+    }
+
+    public class UpdateTests : IClassFixture<UpdateRun>
+    {
+        readonly UpdateRun update;
+
+        public UpdateTests(UpdateRun update)
+        {
+            this.update = update;
         }
 
         [Fact]
@@ -94,19 +110,6 @@ namespace ProjectSoltaLia.Tests
         {
             Assert.False(File.Exists(update.Home + "/app/" + UpdateRun.OldBackup));
             Assert.True(File.Exists(update.Home + "/app/" + UpdateRun.TodaysBackup));
-        }
-
-        [Fact]
-        public void ExtractRefusesMissingFilesAndOtherFormats()
-        {
-            MethodInfo checkForExtractFile = typeof(SoltaLia).GetMethod("CheckForExtractFile", BindingFlags.NonPublic | BindingFlags.Instance);
-            string notes = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
-            File.WriteAllText(notes, "not an archive");
-            using (SoltaLia form = new SoltaLia())
-            {
-                Assert.Equal("File format not supported.", checkForExtractFile.Invoke(form, new object[] { notes }));
-                Assert.Equal("File not Found.", checkForExtractFile.Invoke(form, new object[] { notes + ".zip" }));
-            }
         }
     }
 }
