@@ -53,6 +53,7 @@ namespace ProjectSoltaLia
            {
                ShowNotify("Please Check Internet Connection !! ");
                this.Close();
+               return;
            }
 
            try
@@ -198,7 +199,7 @@ namespace ProjectSoltaLia
                         }
                     }
 
-                    System.IO.File.Move(destinationFilePath, destinationFilePath.ToString().Replace(deleteFilePath, destinationFileName));
+                    System.IO.File.Copy(destinationFilePath, destinationFilePath.ToString().Replace(deleteFilePath, destinationFileName));
                 }
 
                 return true;
@@ -224,7 +225,7 @@ namespace ProjectSoltaLia
                 {
                     if ((strFileFormat == ".rar") || (strFileFormat == ".zip") || (strFileFormat == ".RAR") || (strFileFormat == ".ZIP"))
                     {
-                        command = " e \"" + DirPath + "\" \"" + Path.GetDirectoryName(DirPath) + "\" -r -ep1";
+                        command = " e \"" + DirPath + "\" \"" + Path.GetDirectoryName(DirPath) + "\" -r -ep1 -inul -y -o+";
                         if (Path.GetDirectoryName(DirPath).IndexOf(' ')>0)
                         {
                             command = "x -inul -y -o+ -ep1 " + "\"" + Path.GetDirectoryName(DirPath) + "\\" + Path.GetFileName(DirPath) + "\"" + " \"" + Path.GetDirectoryName(DirPath) + "\"";

@@ -67,6 +67,13 @@ namespace ProjectSoltaLia.Tests
         }
 
         [Fact]
+        public void UnsupportedFileKeepsTheInstalledApplication()
+        {
+            StartedProgram run = new StartedProgram("notes.txt");
+            Assert.Equal(File.ReadAllBytes(run.Home + "/old/DorreTra.exe"), File.ReadAllBytes(run.Home + "/app/DorreTra.exe"));
+        }
+
+        [Fact]
         public void ExtractRefusesMissingFilesAndOtherFormats()
         {
             MethodInfo checkForExtractFile = typeof(SoltaLia).GetMethod("CheckForExtractFile", BindingFlags.NonPublic | BindingFlags.Instance);
