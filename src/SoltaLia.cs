@@ -61,7 +61,7 @@ namespace ProjectSoltaLia
                
                if (arrFileNameFromCmdLine.Length > 1)
                {
-                 mFileName = arrFileNameFromCmdLine[1].ToString();
+                 mFileName = arrFileNameFromCmdLine[1];
 
                 bool flgIsDownloadReady = DownloadFile(mFtpUrl, mFileName, mUserName, mPassword, mTempDirPath);
 
@@ -193,13 +193,13 @@ namespace ProjectSoltaLia
                         string[] strArry = value.Split('_');
                         if (strArry.Length > 2)
                         {
-                            string date = strArry[2].ToString();
+                            string date = strArry[2];
                            if ((strArry[0] + ".exe").Replace('/', '\\') == destinationFilePath.Replace('/', '\\') && Convert.ToDateTime(date) < Convert.ToDateTime(System.DateTime.Now.ToString("dd-MMM-yyyy")))
                                 File.Delete(value);
                         }
                     }
 
-                    System.IO.File.Copy(destinationFilePath, destinationFilePath.ToString().Replace(deleteFilePath, destinationFileName));
+                    System.IO.File.Copy(destinationFilePath, destinationFilePath.Replace(deleteFilePath, destinationFileName));
                 }
 
                 return true;
@@ -214,7 +214,6 @@ namespace ProjectSoltaLia
         //All Zip File to Extract
         private string CheckForExtractFile(string DirPath)
         {
-            string strMessage = string.Empty;
             string strFileFormat = Path.GetExtension(DirPath);
 
             string command;
@@ -256,21 +255,21 @@ namespace ProjectSoltaLia
                         process.WaitForExit();
 
                         process.Close();
-                        return strMessage = "Download completed.";
+                        return "Download completed.";
                     }
                     else
                     {
-                        return strMessage = "File format not supported.";
+                        return "File format not supported.";
                     }
                 }
                 else
                 {
-                    return strMessage = "File not Found.";
+                    return "File not Found.";
                 }
             }
             catch (Exception error)
             {
-                return strMessage = "Oops!. Something went wrong " + error.Message;
+                return "Oops!. Something went wrong " + error.Message;
             }
 
         }
