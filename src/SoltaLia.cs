@@ -123,14 +123,14 @@ namespace ProjectSoltaLia
         }
 
         //to restarting application after updation
-        private void RestartApplication(string DirPath)
+        private void RestartApplication(string FilePath)
         {
-            if (System.IO.File.Exists(DirPath))
+            if (System.IO.File.Exists(FilePath))
             {
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
-                p.StartInfo.FileName = DirPath;
+                p.StartInfo.FileName = FilePath;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-                p.StartInfo.WorkingDirectory = Path.GetDirectoryName(DirPath);
+                p.StartInfo.WorkingDirectory = Path.GetDirectoryName(FilePath);
                 p.Start();
             }
         }
@@ -212,22 +212,22 @@ namespace ProjectSoltaLia
         }
 
         //All Zip File to Extract
-        private string CheckForExtractFile(string DirPath)
+        private string CheckForExtractFile(string FilePath)
         {
-            string strFileFormat = Path.GetExtension(DirPath);
+            string strFileFormat = Path.GetExtension(FilePath);
 
             string command;
             string WinRarPath = Application.StartupPath + @"\WinRAR.exe";
             try
             {
-                if (System.IO.File.Exists(DirPath))
+                if (System.IO.File.Exists(FilePath))
                 {
                     if ((strFileFormat == ".rar") || (strFileFormat == ".zip") || (strFileFormat == ".RAR") || (strFileFormat == ".ZIP"))
                     {
-                        command = " e \"" + DirPath + "\" \"" + Path.GetDirectoryName(DirPath) + "\" -r -ep1 -inul -y -o+";
-                        if (Path.GetDirectoryName(DirPath).IndexOf(' ')>0)
+                        command = " e \"" + FilePath + "\" \"" + Path.GetDirectoryName(FilePath) + "\" -r -ep1 -inul -y -o+";
+                        if (Path.GetDirectoryName(FilePath).IndexOf(' ')>0)
                         {
-                            command = "x -inul -y -o+ -ep1 " + "\"" + Path.GetDirectoryName(DirPath) + "\\" + Path.GetFileName(DirPath) + "\"" + " \"" + Path.GetDirectoryName(DirPath) + "\"";
+                            command = "x -inul -y -o+ -ep1 " + "\"" + Path.GetDirectoryName(FilePath) + "\\" + Path.GetFileName(FilePath) + "\"" + " \"" + Path.GetDirectoryName(FilePath) + "\"";
 
                         }
                         if (!(System.IO.File.Exists(Application.StartupPath + @"\WinRAR.exe")))
@@ -239,7 +239,7 @@ namespace ProjectSoltaLia
                         process.StartInfo.Arguments = command;
 
                         process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                        process.StartInfo.WorkingDirectory = Path.GetDirectoryName(DirPath);
+                        process.StartInfo.WorkingDirectory = Path.GetDirectoryName(FilePath);
                         process.Start();
 
                         Thread.Sleep(5000);
